@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class Speedometer : UnityEngine.MonoBehaviour
+{
+	public virtual void Main()
+	{
+	}
+}
