@@ -191,7 +191,7 @@ public static class Program
 		Console.WriteLine($"Axis label: offset {label.pixelOffset}, {(label.enabled ? "shown" : "hidden")}");
 		foreach (GUI.Drawn drawn in GUI.drawn)
 		{
-			Console.WriteLine($"GUI: {drawn.what} at {drawn.rect}" + (drawn.angle == 0f ? "" : $", rotated {drawn.angle:0.##} about {drawn.pivot}"));
+			Console.WriteLine($"GUI: {drawn.what} at {drawn.rect} in {drawn.color}" + (drawn.angle == 0f ? "" : $", rotated {drawn.angle:0.##} about {drawn.pivot}"));
 		}
 		return 0;
 	}

@@ -180,7 +180,7 @@ public class VehicleHUD : MonoBehaviour
 		GUIUtility.RotateAroundPivot(bank, pivot);
 		GUI.DrawTexture(bankrect, bankindicator);
 		GUI.BeginGroup(pitchwindowrect);
-		GUI.contentColor = new Color(0f, 127f, 255f);
+		GUI.contentColor = new Color(0f, 127f / 255f, 1f);
 		if (drawMypitch)
 		{
 			for (int degree = -90; degree < 91; degree += 5)
@@ -191,7 +191,7 @@ public class VehicleHUD : MonoBehaviour
 				}
 				else if (degree > 0)
 				{
-					GUI.contentColor = new Color(255f, 127f, 0f);
+					GUI.contentColor = new Color(1f, 127f / 255f, 0f);
 				}
 				// The offset from the window centre is (pitch + degree) * PitchSpeed and labels
 				// show -degree, so pitch 10 centres the rung labelled 10.

@@ -109,6 +109,8 @@ namespace UnityEngine
 		}
 
 		public static Color green => new Color(0f, 1f, 0f);
+
+		public override string ToString() => FormattableString.Invariant($"({r:0.###}, {g:0.###}, {b:0.###})");
 	}
 
 	public struct JointSpring
@@ -321,8 +323,8 @@ namespace UnityEngine
 	public static class GUI
 	{
 		// What one DrawTexture or Label asked for: the texture's name or the label's text, the rect
-		// on screen, and the rotation in force.
-		public record Drawn(string what, Rect rect, float angle, Vector2 pivot);
+		// on screen, the rotation and the content colour in force.
+		public record Drawn(string what, Rect rect, float angle, Vector2 pivot, Color color);
 
 		public static readonly List<Drawn> drawn = new List<Drawn>();
 		public static Matrix4x4 matrix = new Matrix4x4 { m = Num.Matrix3x2.Identity };
@@ -371,7 +373,7 @@ namespace UnityEngine
 					return;
 				}
 			}
-			drawn.Add(new Drawn(what, rect, matrix.angle, matrix.pivot));
+			drawn.Add(new Drawn(what, rect, matrix.angle, matrix.pivot, contentColor));
 		}
 	}
 

@@ -109,6 +109,11 @@ public class VehicleTests
 		Assert.Equal(540f, Drawn("10").rect.y + 10f, 2);
 		Assert.Equal(0f, Drawn("Alt: 21m").angle);
 		Assert.Contains(GUI.drawn, d => d.what == "Climb: 0.3m/s");
+		// Level, the rungs labelled 5 show in medium blue and those labelled -5 in orange.
+		scene.Chassis.transform.eulerAngles = Vector3.zero;
+		scene.Step();
+		Assert.Equal(new Color(0f, 127f / 255f, 1f), Drawn("5").color);
+		Assert.Equal(new Color(1f, 127f / 255f, 0f), Drawn("-5").color);
 	}
 
 	[Fact]
