@@ -20,11 +20,11 @@ public class AxisTextPositionUpdate : MonoBehaviour
 			offset = GetComponent<GUIText>().pixelOffset;
 			offset.y = screenPos.y;
 			GetComponent<GUIText>().pixelOffset = offset;
-			(GetComponent<GUIText>()).enabled = true;
+			GetComponent<GUIText>().enabled = true;
 		}
 		else
 		{
-			(GetComponent<GUIText>()).enabled = false;
+			GetComponent<GUIText>().enabled = false;
 		}
 	}
 

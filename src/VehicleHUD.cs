@@ -80,7 +80,7 @@ public class VehicleHUD : MonoBehaviour
 
 	public virtual void Start()
 	{
-		((UnityEngine.Component)AxisIndicator).transform.position = new Vector3(0.5f, 0.5f, 1f);
+		AxisIndicator.transform.position = new Vector3(0.5f, 0.5f, 1f);
 		UpdateSettings();
 		GForceFrames = 4;
 		LastVel = new Vector3[GForceFrames];
@@ -93,7 +93,7 @@ public class VehicleHUD : MonoBehaviour
 	public virtual void UpdateSettings()
 	{
 		// Integer division drops the half pixel: 1921x1080 gives a centre of (960, 540).
-		pos = new Vector2((float)(Screen.width / 2), (float)(Screen.height / 2));
+		pos = new Vector2(Screen.width / 2, Screen.height / 2);
 		bankrect = new Rect(pos.x - banksize.x * 0.5f, pos.y - banksize.y * 0.5f, banksize.x, banksize.y);
 		// Relative to the pitch window group, not the screen: the defaults give (0, 64) inside the
 		// 256x256 window.
@@ -106,7 +106,7 @@ public class VehicleHUD : MonoBehaviour
 		ClimbRect = new Rect(pos.x + pitchwindowsize.x * 0.5f - 60f, pos.y - pitchwindowsize.y * 0.5f - 30f, 150f, 20f);
 		// Pixels per degree of pitch, damped by the cube root of cosh(FOV). Height 1080, FOV 60:
 		// 18 / 1.17 ≈ 15.4.
-		PitchSpeed = (float)Screen.height / Camera.main.fieldOfView / Mathf.Pow(Cosh(Camera.main.fieldOfView * ((float)Math.PI / 180f)), 1f / 3f);
+		PitchSpeed = Screen.height / Camera.main.fieldOfView / Mathf.Pow(Cosh(Camera.main.fieldOfView * ((float)Math.PI / 180f)), 1f / 3f);
 	}
 
 	public virtual float Cosh(float x)
@@ -122,7 +122,7 @@ public class VehicleHUD : MonoBehaviour
 		}
 		// Layout is redone only when FOV or screen height changes; a width change alone keeps the
 		// old layout.
-		if (LastFOV != Camera.main.fieldOfView || LastScreenHeight != (float)Screen.height)
+		if (LastFOV != Camera.main.fieldOfView || LastScreenHeight != Screen.height)
 		{
 			UpdateSettings();
 			LastFOV = Camera.main.fieldOfView;
@@ -132,19 +132,19 @@ public class VehicleHUD : MonoBehaviour
 		// at the centre.
 		if (Vehicle.GetComponent<Rigidbody>().velocity.sqrMagnitude >= 0.1f)
 		{
-			((UnityEngine.Component)AOAIndicator).transform.position = Camera.main.WorldToViewportPoint(((UnityEngine.Component)Camera.main).transform.position + Vehicle.GetComponent<Rigidbody>().velocity);
-			if (((UnityEngine.Component)AOAIndicator).transform.position.z >= 0f)
+			AOAIndicator.transform.position = Camera.main.WorldToViewportPoint(Camera.main.transform.position + Vehicle.GetComponent<Rigidbody>().velocity);
+			if (AOAIndicator.transform.position.z >= 0f)
 			{
-				((UnityEngine.Component)AOAIndicator).GetComponent<GUITexture>().texture = AOAForward;
+				AOAIndicator.GetComponent<GUITexture>().texture = AOAForward;
 			}
 			else
 			{
-				((UnityEngine.Component)AOAIndicator).GetComponent<GUITexture>().texture = AOAReverse;
+				AOAIndicator.GetComponent<GUITexture>().texture = AOAReverse;
 			}
 		}
 		else
 		{
-			((UnityEngine.Component)AOAIndicator).transform.position = new Vector3(0.5f, 0.5f, 1f);
+			AOAIndicator.transform.position = new Vector3(0.5f, 0.5f, 1f);
 		}
 		// Setting forward keeps the helper's right horizontal, so its angle to the vehicle's right
 		// is the roll, signed by the dot product.
@@ -169,7 +169,7 @@ public class VehicleHUD : MonoBehaviour
 			pitch = 0f - Vector3.Angle(PitchHelper.forward, Vehicle.transform.forward);
 		}
 		localvelocity = Vehicle.transform.InverseTransformDirection(Vehicle.GetComponent<Rigidbody>().velocity);
-		IAS = ((Component)Vehicle.GetComponent(typeof(Rigidbody)) as Rigidbody).velocity.magnitude;
+		IAS = Vehicle.GetComponent<Rigidbody>().velocity.magnitude;
 	}
 
 	public virtual void OnGUI()
@@ -195,7 +195,7 @@ public class VehicleHUD : MonoBehaviour
 				}
 				// The offset from the window centre is (pitch + degree) * PitchSpeed and labels
 				// show -degree, so pitch 10 centres the rung labelled 10.
-				pitchrect.y = pitchwindowsize.y / 2 - pitchsize.y * 0.5f + (pitch + (float)degree) * PitchSpeed;
+				pitchrect.y = pitchwindowsize.y / 2 - pitchsize.y * 0.5f + (pitch + degree) * PitchSpeed;
 				GUI.DrawTexture(pitchrect, pitchindicator);
 				GUI.Label(new Rect(pitchwindowsize.x / 2 + pitchsize.x * 0.5f - degreemarkeroffset - 10f, pitchrect.y + pitchsize.y / 2 - 10f, 30f, 30f), (-degree).ToString());
 				GUI.Label(new Rect(pitchwindowsize.x / 2 - pitchsize.x * 0.5f + degreemarkeroffset - 10f, pitchrect.y + pitchsize.y / 2 - 10f, 30f, 30f), (-degree).ToString());
