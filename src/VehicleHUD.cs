@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using System;
 using UnityEngine;
 
@@ -211,9 +210,9 @@ public class VehicleHUD : MonoBehaviour
 			return;
 		}
 		float climb = Vehicle.GetComponent<Rigidbody>().velocity.y * factorClimb;
-		GUI.Label(IASRect, RuntimeServices.op_Addition(RuntimeServices.op_Addition("Speed: ", (IAS * factorVelocity).ToString("#0")), "Km/h"));
-		GUI.Label(AltRect, RuntimeServices.op_Addition(RuntimeServices.op_Addition("Alt: ", (Vehicle.transform.position.y * factorAlt + 2f).ToString("#0")), "m"));
-		GUI.Label(ClimbRect, RuntimeServices.op_Addition(RuntimeServices.op_Addition("Climb: ", climb.ToString("#0.0")), "m/s"));
+		GUI.Label(IASRect, "Speed: " + (IAS * factorVelocity).ToString("#0") + "Km/h");
+		GUI.Label(AltRect, "Alt: " + (Vehicle.transform.position.y * factorAlt + 2f).ToString("#0") + "m");
+		GUI.Label(ClimbRect, "Climb: " + climb.ToString("#0.0") + "m/s");
 	}
 
 	public virtual void Main()
