@@ -12,7 +12,7 @@ public class ControlSurfaceDrag : MonoBehaviour
 		localvelocity = transform.InverseTransformDirection(GetComponent<Rigidbody>().velocity);
 		// Force per local axis is -DragFactor * |v| * v, so drag grows with speed squared and
 		// opposes motion; 2 m/s gives -4 * DragFactor.
-		GetComponent<Rigidbody>().AddRelativeForce(Mathf.Abs(localvelocity.x) * localvelocity.x * (0f - DragFactor.x), Mathf.Abs(localvelocity.y) * localvelocity.y * (0f - DragFactor.y), Mathf.Abs(localvelocity.z) * localvelocity.z * (0f - DragFactor.z));
+		GetComponent<Rigidbody>().AddRelativeForce(Mathf.Abs(localvelocity.x) * localvelocity.x * -DragFactor.x, Mathf.Abs(localvelocity.y) * localvelocity.y * -DragFactor.y, Mathf.Abs(localvelocity.z) * localvelocity.z * -DragFactor.z);
 	}
 
 	public virtual void Main()

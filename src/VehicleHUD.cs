@@ -110,7 +110,7 @@ public class VehicleHUD : MonoBehaviour
 
 	public virtual float Cosh(float x)
 	{
-		return (Mathf.Exp(x) + Mathf.Exp(0f - x)) / 2f;
+		return (Mathf.Exp(x) + Mathf.Exp(-x)) / 2f;
 	}
 
 	public virtual void Update()
@@ -154,7 +154,7 @@ public class VehicleHUD : MonoBehaviour
 		}
 		else
 		{
-			bank = 0f - Vector3.Angle(BankHelper.right, Vehicle.transform.right);
+			bank = -Vector3.Angle(BankHelper.right, Vehicle.transform.right);
 		}
 		// Flattened forward: its angle to the real forward is the pitch, signed by whether the
 		// nose is above the horizon.
@@ -165,7 +165,7 @@ public class VehicleHUD : MonoBehaviour
 		}
 		else
 		{
-			pitch = 0f - Vector3.Angle(PitchHelper.forward, Vehicle.transform.forward);
+			pitch = -Vector3.Angle(PitchHelper.forward, Vehicle.transform.forward);
 		}
 		localvelocity = Vehicle.transform.InverseTransformDirection(Vehicle.GetComponent<Rigidbody>().velocity);
 		IAS = Vehicle.GetComponent<Rigidbody>().velocity.magnitude;
