@@ -12,7 +12,7 @@ public class RotatableGuiItem : MonoBehaviour
 
 	public Vector2 pivot;
 
-	public Vector2 pos = new Vector2(0f, 0f);
+	public Vector2 pos = Vector2.zero;
 	private Rect bankrect;
 
 	private Matrix4x4 matrixBackup;

@@ -30,7 +30,7 @@ public class VehicleHUD : MonoBehaviour
 
 	public Vector2 pitchwindowsize = new Vector2(256f, 256f);
 
-	private Vector2 pos = new Vector2(0f, 0f);
+	private Vector2 pos = Vector2.zero;
 	private Rect bankrect;
 
 	private Rect pitchrect;
@@ -105,7 +105,7 @@ public class VehicleHUD : MonoBehaviour
 		ClimbRect = new Rect(pos.x + pitchwindowsize.x * 0.5f - 60f, pos.y - pitchwindowsize.y * 0.5f - 30f, 150f, 20f);
 		// Pixels per degree of pitch, damped by the cube root of cosh(FOV). Height 1080, FOV 60:
 		// 18 / 1.17 ≈ 15.4.
-		PitchSpeed = Screen.height / Camera.main.fieldOfView / Mathf.Pow(Cosh(Camera.main.fieldOfView * ((float)Math.PI / 180f)), 1f / 3f);
+		PitchSpeed = Screen.height / Camera.main.fieldOfView / Mathf.Pow(Cosh(Camera.main.fieldOfView * Mathf.Deg2Rad), 1f / 3f);
 	}
 
 	public virtual float Cosh(float x)

@@ -19,6 +19,8 @@ namespace UnityEngine
 			this.y = y;
 		}
 
+		public static Vector2 zero => new Vector2(0f, 0f);
+
 		public override string ToString() => FormattableString.Invariant($"({x:0.###}, {y:0.###})");
 	}
 
@@ -313,6 +315,8 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float Deg2Rad = MathF.PI / 180f;
+
 		public static float Abs(float f) => Math.Abs(f);
 
 		public static float Pow(float f, float p) => MathF.Pow(f, p);
