@@ -107,16 +107,14 @@ public class VehicleInitialiser : MonoBehaviour
 			// Only the y part of each surface's drag factor is set; x and z keep whatever the
 			// component already holds.
 			ElevonScript[i].DragFactor.y=ElevonInfluence;
-			var Spring=ElevonSpring;
 			// The hinge spring is a struct copy, so each change is written back before the hinge
 			// is read again; the damper edit reads it fresh so the new spring value is kept.
-			var Damper=ElevonHinge[i].spring;
-			Damper.spring=Spring;
-			ElevonHinge[i].spring=Damper;
-			var Damper2=ElevonDamper;
-			var Spring2=ElevonHinge[i].spring;
-			Spring2.damper=Damper2;
-			ElevonHinge[i].spring=Spring2;
+			var HingeSpring=ElevonHinge[i].spring;
+			HingeSpring.spring=ElevonSpring;
+			ElevonHinge[i].spring=HingeSpring;
+			HingeSpring=ElevonHinge[i].spring;
+			HingeSpring.damper=ElevonDamper;
+			ElevonHinge[i].spring=HingeSpring;
 		}
 		
 		
@@ -128,15 +126,13 @@ public class VehicleInitialiser : MonoBehaviour
 			RudderHinge[i]=(HingeJoint)Rudders[i].GetComponent("HingeJoint");
 			Rudders[i].GetComponent<Rigidbody>().mass=RudderMass;
 			RudderScript[i].DragFactor.y=RudderInfluence;
-			var Spring3=RudderSpring;
 			// Same copy-and-write-back pattern as the elevons, with the rudder tuning values.
-			var Damper3=RudderHinge[i].spring;
-			Damper3.spring=Spring3;
-			RudderHinge[i].spring=Damper3;
-			var Damper4=RudderDamper;
-			var Spring4=RudderHinge[i].spring;
-			Spring4.damper=Damper4;
-			RudderHinge[i].spring=Spring4;
+			var HingeSpring=RudderHinge[i].spring;
+			HingeSpring.spring=RudderSpring;
+			RudderHinge[i].spring=HingeSpring;
+			HingeSpring=RudderHinge[i].spring;
+			HingeSpring.damper=RudderDamper;
+			RudderHinge[i].spring=HingeSpring;
 		}
 				
 	} 
